@@ -37,9 +37,10 @@ public class GameTests
 
     static string Logged(GameObject g, string message, object value = null)
     {
-        var log = new StringWriter();
+        var (console, log) = (System.Console.Out, new StringWriter());
         System.Console.SetOut(log);
         g.SendMessage(message, value);
+        System.Console.SetOut(console);
         return log.ToString();
     }
 
