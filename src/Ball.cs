@@ -41,7 +41,7 @@ public class Ball : MonoBehaviour
         {
             Vector2 mevcut = rb.linearVelocity;
             // Keeps the vertical direction but raises it to the minimum; Sign of 0 is 1 in Unity,
-            // and line 128 covers a zero result.
+            // and the next line covers a zero result.
             mevcut.y = minYHizi * Mathf.Sign(mevcut.y);
             if (mevcut.y == 0) mevcut.y = minYHizi;
             // Renormalizing keeps total speed at guncelHiz, so the nudge changes angle only, not
